@@ -1,0 +1,11 @@
+using System.Xml.Serialization;
+
+namespace Solnetro
+{
+  /// <summary>
+  /// StreamEx calls Serialize and Deserialize through this type.
+  /// </summary>
+  public class Serializing
+  {
+  }
+}

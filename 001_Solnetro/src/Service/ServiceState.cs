@@ -1,0 +1,15 @@
+namespace Solnetro.Service;
+
+public enum ServiceState
+{
+    /// <summary>
+    /// The values start at 1, so the default value 0 of this enum matches no named member.
+    /// </summary>
+    SERVICE_STOPPED = 0x00000001,
+    SERVICE_START_PENDING = 0x00000002,
+    SERVICE_STOP_PENDING = 0x00000003,
+    SERVICE_RUNNING = 0x00000004,
+    SERVICE_CONTINUE_PENDING = 0x00000005,
+    SERVICE_PAUSE_PENDING = 0x00000006,
+    SERVICE_PAUSED = 0x00000007,
+}
