@@ -35,7 +35,7 @@ namespace Solnetro
 
     public void DeleteSection(string section)
     {
-      Write(null, null, section);
+      Write(null, section, null);
     }
 
     public Boolean KeyExists(string key, string section)
