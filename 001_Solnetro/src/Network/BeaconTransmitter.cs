@@ -190,7 +190,19 @@ public sealed class BeaconTransmitter
     /// <param name="port">The port to transmit datagrams to.</param>
     /// <param name="datagram">The datagram to transmit.</param>
     /// <param name="interval">The interval in ms.</param>
-    public BeaconTransmitter(int port, byte[] datagram, double interval)
+    public BeaconTransmitter(int port, byte[] datagram, double interval) : this(IPAddress.Broadcast, port, datagram, interval)
+    {
+    }
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="BeaconTransmitter"/> class that transmits to
+    /// the given address instead of the broadcast address.
+    /// </summary>
+    /// <param name="address">The address to transmit datagrams to.</param>
+    /// <param name="port">The port to transmit datagrams to.</param>
+    /// <param name="datagram">The datagram to transmit.</param>
+    /// <param name="interval">The interval in ms.</param>
+    public BeaconTransmitter(IPAddress address, int port, byte[] datagram, double interval)
     {
         // Configure sender
         _sender = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
@@ -207,7 +219,7 @@ public sealed class BeaconTransmitter
         _interval = interval;
 
         // Prepare endpoint
-        _broadcastEP = new IPEndPoint(IPAddress.Broadcast, port);
+        _broadcastEP = new IPEndPoint(address, port);
 
         // Setup timers
         _timer = new System.Timers.Timer(interval);
