@@ -242,8 +242,8 @@ namespace Solnetro
         while (i < listCnt - 1)
         {
           var nextId = -1;
-          // we can only use the subtraction notation for a value V1
-          // if the next 5 values have the same value V1 * 10^N for N >= 0.
+          // we can only use the subtraction notation for a value V1 = 5 * 10^N
+          // if the next 4 values all have the value V1 / 5.
           // This means the next values must be of 10 symbols of the same
           // denomination (I, X, C ... or ↀ, ↈ, ... or ↂ, ↊, ...).
           if ((i + 4) < listCnt)
@@ -256,7 +256,7 @@ namespace Solnetro
             var diff = log10 - Math.Truncate(log10);
             if (diff == 0)
             {
-              var notation = true;
+              var notation = list[i + 1] * 5 == list[i];
               var next = list[i + 1];
               // check values of next 4 items
               for (var n = i + 2; n < i + 5; n++)
