@@ -26,6 +26,8 @@ ini.Write("Greeting", "Example", "Hallo Welt");
 Console.WriteLine($"INI {iniPath}: [Example] Greeting = {ini.Read("Greeting", "Example")}");
 File.Delete(iniPath);
 
-using (var desktop = new Desktop("Default"))
-    Console.WriteLine($"Desktop '{desktop.Name}' opened, handle 0x{desktop.Open(Desktop.Permisions.ReadObjects):x}");
+var desktop = new Desktop("Default");
+Console.WriteLine($"Desktop '{desktop.Name}' opened, handle 0x{desktop.Open(Desktop.Permisions.ReadObjects):x}");
+desktop.Dispose();
+Console.WriteLine($"Desktop '{desktop.Name}' closed, handle 0x{desktop.Handle:x}");
 Console.WriteLine($"Support: {AsmInfo.SupportEMail}");
