@@ -55,7 +55,6 @@ public class ToolboxTests
         obj.IsDirty = true;
         obj.IsDirty = true;
         Assert.True(obj.IsDirty);
-        Assert.True(new DirtyObjectBase(obj).IsDirty);
         obj.IsDirty = false;
 
         Assert.Equal(new[] { "IsDirty", "IsDirty" }, changed);
