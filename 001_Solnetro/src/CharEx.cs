@@ -14,7 +14,7 @@ namespace Solnetro
       if (x > 9)
       {
         // fold lower case onto upper case, then subtract 7 so that 'A' follows '9' as hex A
-        x &= 0x5F;
+        x &= ~0x20;
         x -= 7;
         // ':' through '@' land on 3 to 9 after the fold and subtraction, so the lower bound
         // rejects them.

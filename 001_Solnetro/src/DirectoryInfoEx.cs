@@ -22,8 +22,11 @@ namespace Solnetro
                     fi.Delete();
 
                     // DirectoryNotEmptyException sehr oft bei Win/Samba-Verzeichnissen.
-                    while (fi.Exists)
+                    // Hält ein anderer Prozess die Datei offen, bleibt sie stehen: nach 5 s gilt das als Fehler.
+                    for (var wait = 0; fi.Exists; wait++)
                     {
+                        if (wait == 500)
+                            throw new IOException($"{fi.FullName} is still there after its delete.");
                         Thread.Sleep(10);
                         fi.Refresh();
                     }
@@ -51,8 +54,11 @@ namespace Solnetro
                         d.Delete();
 
                         // DirectoryNotEmptyException sehr oft bei Win/Samba-Verzeichnissen.
-                        while (d.Exists)
+                        // Ist das Verzeichnis noch in Gebrauch, bleibt es stehen: nach 5 s gilt das als Fehler.
+                        for (var wait = 0; d.Exists; wait++)
                         {
+                            if (wait == 500)
+                                throw new IOException($"{d.FullName} is still there after its delete.");
                             Thread.Sleep(10);
                             d.Refresh();
                         }

@@ -109,8 +109,14 @@ namespace Solnetro
         throw new ArgumentException("max may not be lower or equal than min");
 
       var dist = max - min;
+      // Far outside the range one period no longer changes the value, so the remainder first
+      // brings it within one period of the range.
+      if (value < min)
+        value = min + (value - min) % dist;
       while (value < min)
         value += dist;
+      if (value > max)
+        value = max + (value - max) % dist;
       while (value > max)
         value -= dist;
 
@@ -131,8 +137,14 @@ namespace Solnetro
         throw new ArgumentException("max may not be lower or equal than min");
 
       var dist = max - min;
+      // Far outside the range one period no longer changes the value, so the remainder first
+      // brings it within one period of the range.
+      if (value < min)
+        value = min + (value - min) % dist;
       while (value < min)
         value += dist;
+      if (value > max)
+        value = max + (value - max) % dist;
       while (value > max)
         value -= dist;
 

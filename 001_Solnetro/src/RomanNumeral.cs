@@ -88,9 +88,10 @@ namespace Solnetro
       foreach (var s in
         new NumeralHelper(numeral))
       {
+        // A token that starts with Ↄ belongs to no apostrophus and has no value.
+        if (s[0] == _apostrophC)
+          return false;
       }
-      // Only the characters and the tokenizing are checked here; token values are first computed
-      // in BuildFromNumeral.
       return true;
     }
 
@@ -172,7 +173,7 @@ namespace Solnetro
         return;
       }
       // The stored Numeral is this upper-cased form, not the caller's string.
-      numeral = numeral.ToUpper().Replace(')', 'Ↄ');
+      numeral = numeral.ToUpperInvariant().Replace(')', 'Ↄ');
 
       if (!IsValidNumeral(numeral))
         throw new ArgumentException($"'{numeral}' is not a valid roman numeral.");
@@ -528,7 +529,7 @@ namespace Solnetro
               n *= 10;
             return n;
           }
-          // Any other token, such as a lone Ↄ, throws here, and TryParse turns that into false.
+          // Any other token throws here; a lone Ↄ is already refused by IsValidNumeral.
           throw new Exception("GetValue: internal error.");
       }
     }

@@ -35,8 +35,8 @@ namespace Solnetro
       {
         var cnt = Marshal.SizeOf<T>();
         var dim = new byte[cnt];
-        // The read count is ignored, so bytes that were not delivered stay zero.
-        var _ = stream.Read(dim, 0, cnt);
+        // Reads until all bytes are there; a stream that ends early throws and gives default(T).
+        stream.ReadExactly(dim, 0, cnt);
 
         return Serializing.Deserialize<T>(dim);
       }

@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Solnetro.Network;
@@ -20,6 +21,9 @@ public class BeaconTransmitterTests
         string Next() => Encoding.UTF8.GetString(receiver.Receive(ref from));
 
         var beacon = new BeaconTransmitter(IPAddress.Loopback, port, Encoding.UTF8.GetBytes("ping"), 50);
+        // the datagrams leave with a time-to-live of 1
+        var sender = (Socket)typeof(BeaconTransmitter).GetField("_sender", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(beacon);
+        Assert.Equal(1, sender.GetSocketOption(SocketOptionLevel.IP, SocketOptionName.IpTimeToLive));
         beacon.BeginSend();
         Assert.Equal("ping", Next());
         Assert.Equal("ping", Next());

@@ -33,14 +33,25 @@ public class StructAndStreamTests
         Assert.Equal(9, stream.ReadStruct<Header>().Id);
     }
 
+    // Hands out one byte per read, as a network or pipe stream may.
+    private sealed class TrickleStream(byte[] data) : MemoryStream(data)
+    {
+        public override int Read(byte[] buffer, int offset, int count) => base.Read(buffer, offset, Math.Min(count, 1));
+        public override int Read(Span<byte> buffer) => base.Read(buffer[..Math.Min(buffer.Length, 1)]);
+    }
+
     [Fact]
-    public void TooFewBytesAreRefusedOrReadAsZero()
+    public void TooFewBytesAreRefusedAndShortReadsAreCompleted()
     {
         Assert.Throws<ArgumentOutOfRangeException>(() => new byte[6].GetStructure<Header>());
 
-        // A stream that ends early leaves the missing bytes zero.
+        // A stream that ends early gives no half-filled struct.
         using var stream = new MemoryStream(new byte[] { 2, 1, 5 });
-        Assert.Equal(new Header { Id = 0x0102, Length = 5 }, stream.ReadStruct<Header>());
+        Assert.Equal(default, stream.ReadStruct<Header>());
+
+        var header = new Header { Id = 0x0102, Length = -5, Flag = 7 };
+        using var trickle = new TrickleStream(Serializing.Serialize(header));
+        Assert.Equal(header, trickle.ReadStruct<Header>());
     }
 
     [Fact]
@@ -78,7 +89,7 @@ public class StructAndStreamTests
         Assert.Equal(9, '9'.ToNibble());
         Assert.Equal(10, 'a'.ToNibble());
         Assert.Equal(15, 'F'.ToNibble());
-        foreach (var c in "gG:@/`")
+        foreach (var c in "gG:@/`\u00C1")
             Assert.Equal(-1, c.ToNibble());
     }
 

@@ -95,6 +95,9 @@ public class ToolboxTests
         Assert.Equal(350, Number.Normalize(-10, 0, 360));
         Assert.Equal(360, Number.Normalize(360, 0, 360));
         Assert.Equal(170.0, Number.Normalize(-190.0, -180.0, 180.0));
+        // far outside the range one period no longer changes a float or a double
+        Assert.Equal(280f, Number.Normalize(1e10f, 0f, 360f));
+        Assert.Equal(80.0, Number.Normalize(-1e20, 0.0, 360.0));
         Assert.Throws<ArgumentException>(() => Number.Normalize(1, 5, 5));
     }
 

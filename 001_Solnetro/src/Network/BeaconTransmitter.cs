@@ -211,7 +211,7 @@ public sealed class BeaconTransmitter
         _sender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
 
         // Set TTL to 1
-        _sender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.IpTimeToLive, 1);
+        _sender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.IpTimeToLive, 1);
 
         // Stored with no check, so a null or empty array from a constructor fails or sends nothing
         // only once the timer fires.
