@@ -89,7 +89,7 @@ namespace Solnetro
       var c = Math.Min(pathA.Length, pathB.Length);
       for (; i < c; i++)
       {
-        if (pathA[i].ToLower() != pathB[i].ToLower())
+        if (pathA[i].ToLowerInvariant() != pathB[i].ToLowerInvariant())
           break;
       }
 
@@ -281,8 +281,8 @@ namespace Solnetro
     {
       // Matching ignores case and trailing backslashes on prefix. Example:
       // StripPrefixPath(@"C:\A\b.txt", @"c:\a\") gives "b.txt".
-      var trimmed = prefix.StripTrailingBackslash().ToLower();
-      if (filePath.ToLower().StartsWith(trimmed))
+      var trimmed = prefix.StripTrailingBackslash().ToLowerInvariant();
+      if (filePath.ToLowerInvariant().StartsWith(trimmed))
       {
         var result = filePath[trimmed.Length..];
         // remove extra trailing backslashes, that happen if prefix was not backslash terminated
