@@ -10,7 +10,7 @@ namespace Solnetro
     public static int ToNibble(this char c)
     {
       // 'a' gives 49 here; folding yields 17, and subtracting 7 gives 10.
-      var x = ((int)c) - ((int)'0');
+      var x = c - '0';
       if (x > 9)
       {
         // fold lower case onto upper case, then subtract 7 so that 'A' follows '9' as hex A

@@ -12,7 +12,7 @@ namespace Solnetro
         /// The index is the month number. Index 0 is padding. February holds 28, and
         /// GetNumberOfDays adds the leap day.
         /// </summary>
-        private static readonly Int32[] _nod = {0,31,28,31,30,31,30,31,31,30,31,30,31};
+        private static readonly Int32[] _numberOfDays = {0,31,28,31,30,31,30,31,31,30,31,30,31};
 
         /// <summary>
         /// The empty first entry lets the month number serve directly as the index.
@@ -89,7 +89,7 @@ namespace Solnetro
             {
                 throw new ArgumentOutOfRangeException("month");
             }
-            int num = _nod[month];
+            int num = _numberOfDays[month];
             // 29 days, e.g. February 2000. The year 1900 keeps 28.
             if (month == 2 && GermanCalendar.IsLeapYear(year))
             {
@@ -108,10 +108,10 @@ namespace Solnetro
         {
             // Julian Day Number of the Gregorian date. For 1 Jan 2000: a=1, y=6799, m=10, which
             // gives jd=2451545.
-            double a = Math.Floor (((double)(14 - date.Month)) / 12.0);
-            double y = (double) (date.Year + 4800 - a);
-            double m = (double) (date.Month + 12*a - 3);
-            double jd = ((double) (date.Day + Math.Floor(((double) (153*m + 2))/5.0) + 365.0*y + Math.Floor(y/4.0)) - Math.Floor(y/100.0)) + Math.Floor(y/400.0) - 32045.0;
+            double a = Math.Floor((14 - date.Month) / 12.0);
+            double y = date.Year + 4800 - a;
+            double m = date.Month + 12*a - 3;
+            double jd = date.Day + Math.Floor((153*m + 2)/5.0) + 365.0*y + Math.Floor(y/4.0) - Math.Floor(y/100.0) + Math.Floor(y/400.0) - 32045.0;
             // ISO 8601 calculation starts here:
             Double d4 = (jd + 31741 - (jd % 7)) % 146097 % 36524 % 1461;
             // Continuing with jd=2451545: d4=1093, L=0, d1=363, so week = 363/7+1 = 52.

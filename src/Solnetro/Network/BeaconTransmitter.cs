@@ -257,9 +257,9 @@ public sealed class BeaconTransmitter
     public void Shutdown()
     {
         _log.Debug("shutdown");
-        (_timer)?.Stop();
-        (_timer)?.Dispose();
-        (_sender)?.Dispose();
+        _timer?.Stop();
+        _timer?.Dispose();
+        _sender?.Dispose();
     }
 
     /// <summary>
