@@ -21,16 +21,14 @@ namespace Solnetro
             // Example: 0x0102030405060708 becomes 0x0807060504030201.
             byte[] bytes = BitConverter.GetBytes(value);
             Array.Reverse(bytes);
-            UInt64 result = BitConverter.ToUInt64(bytes, 0);
-            return result;
+            return BitConverter.ToUInt64(bytes, 0);
         }
 
         public static Int64 ChangeEndianes(Int64 value)
         {
             byte[] bytes = BitConverter.GetBytes(value);
             Array.Reverse(bytes);
-            Int64 result = BitConverter.ToInt64(bytes, 0);
-            return result;
+            return BitConverter.ToInt64(bytes, 0);
         }
 
         public static UInt32 ChangeEndianes(UInt32 value)
@@ -38,8 +36,7 @@ namespace Solnetro
             // Example: 0x12345678 becomes 0x78563412.
             byte[] bytes = BitConverter.GetBytes(value);
             Array.Reverse(bytes);
-            UInt32 result = BitConverter.ToUInt32(bytes, 0);
-            return result;
+            return BitConverter.ToUInt32(bytes, 0);
         }
 
         public static Int32 ChangeEndianes(Int32 value)
@@ -47,8 +44,7 @@ namespace Solnetro
             // Signed values swap raw bytes. 1 becomes 16777216, and -1 stays -1.
             byte[] bytes = BitConverter.GetBytes(value);
             Array.Reverse(bytes);
-            Int32 result = BitConverter.ToInt32(bytes, 0);
-            return result;
+            return BitConverter.ToInt32(bytes, 0);
         }
 
         public static UInt16 ChangeEndianes(UInt16 value)
@@ -56,16 +52,14 @@ namespace Solnetro
             // Example: 0x0102 (258) becomes 0x0201 (513).
             byte[] bytes = BitConverter.GetBytes(value);
             Array.Reverse(bytes);
-            UInt16 result = BitConverter.ToUInt16(bytes, 0);
-            return result;
+            return BitConverter.ToUInt16(bytes, 0);
         }
 
         public static Int16 ChangeEndianes(Int16 value)
         {
             byte[] bytes = BitConverter.GetBytes(value);
             Array.Reverse(bytes);
-            Int16 result = BitConverter.ToInt16(bytes, 0);
-            return result;
+            return BitConverter.ToInt16(bytes, 0);
         }
     }
 }

@@ -173,7 +173,7 @@ namespace Solnetro
         return;
       }
       // The stored Numeral is this upper-cased form, not the caller's string.
-      numeral = numeral.ToUpperInvariant().Replace(')', 'Ↄ');
+      numeral = numeral.ToUpperInvariant().Replace(')', _apostrophC);
 
       if (!IsValidNumeral(numeral))
         throw new ArgumentException($"'{numeral}' is not a valid roman numeral.");
@@ -272,10 +272,10 @@ namespace Solnetro
               {
                 // Example: 900 as [500, 100, 100, 100, 100] becomes [100, 1000, 0, 0, 0], which is
                 // written "CM".
-                var oldList = list[i] + 5 * list[i + 1];
+                var higher = list[i] + 5 * list[i + 1];
 
                 list[i] = list[i + 1];
-                list[i + 1] = oldList;
+                list[i + 1] = higher;
                 for (var n = i + 2; n < i + 5; n++)
                   list[n] = 0;
 
@@ -308,9 +308,7 @@ namespace Solnetro
             if (notation)
             {
               // Example: 4 as [1, 1, 1, 1] becomes [1, 5, 0, 0], which is written "IV".
-              var oldList = 5 * list[i];
-
-              list[i + 1] = oldList;
+              list[i + 1] = 5 * list[i];
               for (var n = i + 2; n < i + 4; n++)
                 list[n] = 0;
 
@@ -475,10 +473,7 @@ namespace Solnetro
         return GetMilleNumeral(v, (int)(value / Math.Pow(10, v + 3)));
 
       // handle fractions of hundreds < 500 and tens as false notation
-      var cnt = (v + 3) * 2;
-      var half = new string(_numerals[cnt], 1);
-
-      return half;
+      return new string(_numerals[(v + 3) * 2], 1);
     }
 
     /// <summary>
@@ -706,11 +701,9 @@ namespace Solnetro
       private readonly string _numeral;
       private int _position;
 
-      private object __current => Current;
-
       public string Current { get; private set; }
 
-      object IEnumerator.Current => __current;
+      object IEnumerator.Current => Current;
 
       public NumeralHelper(string numeral)
       {
@@ -798,9 +791,8 @@ namespace Solnetro
             break;
         }
 
-        var oldPosition = _position;
         _position += len;
-        return _numeral.Substring(oldPosition, len);
+        return _numeral.Substring(start, len);
       }
     }
   }
