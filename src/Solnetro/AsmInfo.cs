@@ -29,25 +29,25 @@ namespace Solnetro
             {
                 Version = asm.GetName().Version;
 
-                AssemblyCompanyAttribute attrib = Attribute.GetCustomAttribute(asm, typeof (AssemblyCompanyAttribute)) as AssemblyCompanyAttribute;
-                Company = (attrib != null ? attrib.Company : null);
+                AssemblyCompanyAttribute company = Attribute.GetCustomAttribute(asm, typeof (AssemblyCompanyAttribute)) as AssemblyCompanyAttribute;
+                Company = (company != null ? company.Company : null);
 
-                AssemblyDescriptionAttribute attrib2 = Attribute.GetCustomAttribute(asm, typeof(AssemblyDescriptionAttribute)) as AssemblyDescriptionAttribute;
-                Description = (attrib2 != null ? attrib2.Description : null);
+                AssemblyDescriptionAttribute description = Attribute.GetCustomAttribute(asm, typeof(AssemblyDescriptionAttribute)) as AssemblyDescriptionAttribute;
+                Description = (description != null ? description.Description : null);
 
-                AssemblyCopyrightAttribute attrib3 = Attribute.GetCustomAttribute(asm, typeof(AssemblyCopyrightAttribute)) as AssemblyCopyrightAttribute;
-                Copyright = (attrib3 != null ? attrib3.Copyright : null);
+                AssemblyCopyrightAttribute copyright = Attribute.GetCustomAttribute(asm, typeof(AssemblyCopyrightAttribute)) as AssemblyCopyrightAttribute;
+                Copyright = (copyright != null ? copyright.Copyright : null);
 
-                AssemblyProductAttribute attrib4 = Attribute.GetCustomAttribute(asm, typeof(AssemblyProductAttribute)) as AssemblyProductAttribute;
-                Product = (attrib4 != null ? attrib4.Product : null);
+                AssemblyProductAttribute product = Attribute.GetCustomAttribute(asm, typeof(AssemblyProductAttribute)) as AssemblyProductAttribute;
+                Product = (product != null ? product.Product : null);
 
-                AssemblyTitleAttribute attrib5 = Attribute.GetCustomAttribute(asm, typeof(AssemblyTitleAttribute)) as AssemblyTitleAttribute;
-                Title = (attrib5 != null ? attrib5.Title : null);
+                AssemblyTitleAttribute title = Attribute.GetCustomAttribute(asm, typeof(AssemblyTitleAttribute)) as AssemblyTitleAttribute;
+                Title = (title != null ? title.Title : null);
 
                 // The custom attribute is read the same way as the standard ones. An attribute
                 // declared without an argument yields an empty string, not null.
-                AssemblySupportEMail attrib6 = Attribute.GetCustomAttribute(asm, typeof(AssemblySupportEMail)) as AssemblySupportEMail;
-                SupportEMail = (attrib6 != null ? attrib6.EMailAddress : null);
+                AssemblySupportEMail supportEMail = Attribute.GetCustomAttribute(asm, typeof(AssemblySupportEMail)) as AssemblySupportEMail;
+                SupportEMail = (supportEMail != null ? supportEMail.EMailAddress : null);
             }
             else
             {

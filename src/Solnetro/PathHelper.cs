@@ -252,24 +252,24 @@ namespace Solnetro
 
       // Indices 1 to Length - 3 are kept at first, so the part before the file name is always
       // replaced by the ellipsis.
-      var toRemove = new List<int>();
+      var toKeep = new List<int>();
       for (var i = 1; i < path.Length - 2; i++)
-        toRemove.Add(i);
+        toKeep.Add(i);
 
       // Drops kept parts from the end until the result fits. Example: @"C:\a\b\c\d\f.txt" with
       // maxLength 14 tries lengths 18 and 16, then returns @"C:\a\...\f.txt" (14).
-      while (toRemove.Count > 0)
+      while (toKeep.Count > 0)
       {
-        var short1 = BuildShortenedPath(path, toRemove);
-        if (short1.Length <= maxLength)
-          return short1;
+        var shortened = BuildShortenedPath(path, toKeep);
+        if (shortened.Length <= maxLength)
+          return shortened;
 
-        toRemove.RemoveAt(toRemove.Count - 1);
+        toKeep.RemoveAt(toKeep.Count - 1);
       }
 
       // With nothing left to drop, the result is the first part, an ellipsis and the last part,
       // even if that is still too long.
-      return BuildShortenedPath(path, toRemove);
+      return BuildShortenedPath(path, toKeep);
     }
 
     /// <summary>Strips the prefix off a path. If filePath starts with prefix, this prefix is stripped.

@@ -33,12 +33,12 @@ namespace Solnetro
     {
       try
       {
-        var cnt = Marshal.SizeOf<T>();
-        var dim = new byte[cnt];
+        var size = Marshal.SizeOf<T>();
+        var bytes = new byte[size];
         // Reads until all bytes are there; a stream that ends early throws and gives default(T).
-        stream.ReadExactly(dim, 0, cnt);
+        stream.ReadExactly(bytes, 0, size);
 
-        return Serializing.Deserialize<T>(dim);
+        return Serializing.Deserialize<T>(bytes);
       }
       catch (Exception ex)
       {
